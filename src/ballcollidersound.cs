@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ballcollidersound : MonoBehaviour
+{
+    void OnCollisionEnter2D(Collision2D cl)
+    {
+        audiomanage.instance.PlaySound("bouncing");
+    }
+}

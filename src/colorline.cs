@@ -37,7 +37,7 @@ public class colorline : MonoBehaviour
             lnR.enabled = false;
         }
     }
-    void FixUpdate()
+    void FixedUpdate()
     {
         if (rope != null)
         {

@@ -366,7 +366,7 @@ public class ropeshoote : MonoBehaviour
     }
     
 
-    void FixUpdate()
+    void FixedUpdate()
     {
         if (rope != null)
         {

@@ -17,6 +17,7 @@ public static partial class Scenes
     {
         Engine.Register("splach", Splach);
         Engine.Register("Menu", MenuScene);
+        Engine.Register("s1", PlayScene);
     }
 
     static GameObject Obj(string name, Transform parent = null, string tag = null, bool active = true, float x = 0, float y = 0)

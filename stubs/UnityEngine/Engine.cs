@@ -369,7 +369,7 @@ namespace UnityEngine
         /// values; scripts keep their public fields, as Unity serializes them. References into the
         /// copied tree point to the copies.
         /// </summary>
-        internal static GameObject Clone(GameObject original, Transform parent)
+        internal static GameObject Clone(GameObject original, Transform parent, Vector3 position = default, Quaternion? rotation = null)
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             bool wasBuilding = building;
@@ -377,8 +377,12 @@ namespace UnityEngine
             GameObject copy = CopyTree(original, map);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
             {
-                for (Type t = pair.Key.GetType(); t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
+                for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
                 {
+                    if (t == typeof(MonoBehaviour))
+                    {
+                        continue;
+                    }
                     bool script = t.IsSubclassOf(typeof(MonoBehaviour));
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
@@ -390,7 +394,12 @@ namespace UnityEngine
                 }
             }
             copy.name = original.name + "(Clone)";
-            if (parent != null && parent.gameObject.inScene)
+            if (rotation.HasValue)
+            {
+                copy.transform.position = position;
+                copy.transform.rotation = rotation.Value;
+            }
+            else if (parent != null && parent.gameObject.inScene)
             {
                 copy.transform.SetParent(parent, false);
             }

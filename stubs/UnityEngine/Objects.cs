@@ -25,13 +25,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name;
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            GameObject copy = Engine.Clone(original, null);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Engine.Clone(original, null, position, rotation);
 
         public static GameObject Instantiate(GameObject original, Transform parent) => Engine.Clone(original, parent);
 

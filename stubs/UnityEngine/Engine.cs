@@ -377,19 +377,11 @@ namespace UnityEngine
             GameObject copy = CopyTree(original, map);
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
             {
-                for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in Fields(pair.Key.GetType(), typeof(Component)).Where(f => f.DeclaringType != typeof(MonoBehaviour)))
                 {
-                    if (t == typeof(MonoBehaviour))
+                    if (!f.DeclaringType.IsSubclassOf(typeof(MonoBehaviour)) || (f.IsPublic && !f.IsNotSerialized))
                     {
-                        continue;
-                    }
-                    bool script = t.IsSubclassOf(typeof(MonoBehaviour));
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        if (!script || (f.IsPublic && !f.IsNotSerialized))
-                        {
-                            f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
-                        }
+                        f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
                     }
                 }
             }
@@ -427,6 +419,18 @@ namespace UnityEngine
             return go;
         }
 
+        // The instance fields of a type and of its bases below stop.
+        static IEnumerable<FieldInfo> Fields(Type type, Type stop)
+        {
+            for (Type t = type; t != stop; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    yield return f;
+                }
+            }
+        }
+
         static object Map(object value, Dictionary<object, object> map)
         {
             switch (value)
@@ -454,12 +458,9 @@ namespace UnityEngine
             if (t.IsClass && t.IsSerializable && t.Assembly == typeof(Engine).Assembly)
             {
                 object n = RuntimeHelpers.GetUninitializedObject(t);
-                for (; t != typeof(object); t = t.BaseType)
+                foreach (FieldInfo f in Fields(t, typeof(object)))
                 {
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        f.SetValue(n, Map(f.GetValue(value), map));
-                    }
+                    f.SetValue(n, Map(f.GetValue(value), map));
                 }
                 return n;
             }

@@ -129,13 +129,15 @@ namespace UnityEngine
             while (Scripts().Where(s => !s.started).ToList().Count(Begin) > 0)
             {
             }
+            // Scripts made later in the frame have not started, so one list serves every phase.
+            List<MonoBehaviour> started = Scripts().Where(s => s.started).ToList();
             fixedTime += Time.deltaTime;
             while (Time.fixedDeltaTime > 0 && fixedTime >= Time.fixedDeltaTime)
             {
                 fixedTime -= Time.fixedDeltaTime;
-                Broadcast("FixedUpdate");
+                Broadcast(started, "FixedUpdate");
             }
-            Broadcast("Update");
+            Broadcast(started, "Update");
             foreach (Coroutine c in routines.ToList().Where(c => !c.done && frame >= c.resumeFrame && time >= c.resumeAt - 1e-6))
             {
                 Advance(c);
@@ -148,7 +150,7 @@ namespace UnityEngine
                     i.call();
                 }
             }
-            Broadcast("LateUpdate");
+            Broadcast(started, "LateUpdate");
             foreach (var d in destroys.Where(d => time >= d.at - 1e-6).ToList())
             {
                 destroys.Remove(d);
@@ -235,9 +237,9 @@ namespace UnityEngine
             return true;
         }
 
-        static void Broadcast(string message)
+        static void Broadcast(List<MonoBehaviour> scripts, string message)
         {
-            foreach (MonoBehaviour s in Scripts().Where(s => s.started))
+            foreach (MonoBehaviour s in scripts)
             {
                 if (Alive(s))
                 {

@@ -40,7 +40,7 @@ public class LevelMangment : MonoBehaviour
         // Lowered rather than stopped, so the music keeps playing quietly during play; the menu's
         // Start sets it back to 0.5.
         Sound sound = audiomanage.instance.getsound("background");
-        sound.volume = 0.01f;
+        sound.source.volume = 0.01f;
         loadLevel(PlayerPrefs.GetString("LevelMode"));
 
 

@@ -113,7 +113,7 @@ public class Menu : MonoBehaviour
         {
             musicimg.color = Color.white;
             Sound sound = audiomanage.instance.getsound("background");
-            sound.volume = 0.5f;
+            sound.source.volume = 0.5f;
             audiomanage.instance.PlaySound("background");
         }
 

@@ -52,7 +52,7 @@ public class MenuTests : Session
         ToMenu();
         Sound music = audiomanage.instance.getsound("background");
         Assert.True(music.source.isPlaying);
-        Assert.Equal(0.5f, music.volume);
+        Assert.Equal(0.5f, music.source.volume);
         Run("click music");
         Assert.Equal("mute", PlayerPrefs.GetString("sound"));
         Assert.False(music.source.isPlaying);
@@ -73,7 +73,7 @@ public class MenuTests : Session
         PlayerPrefs.SetString("CaName", "pl1");
         Engine.Load("s1");
         Run("frames 1");
-        Assert.Equal(0.01f, music.volume);
+        Assert.Equal(0.01f, music.source.volume);
     }
 
     [Fact]

@@ -1,8 +1,9 @@
 /*
  * Builds the play scene "s1": the camera, the anchor detector, the rope shooter and the level
  * manager with the HUD, the editor panel, EmptiLevel with its markers, and the prefabs: three
- * characters, thirteen stages and one prefab for each tag that a saved level can hold. The values
- * (rope frames, speeds, cooldowns, sizes) are plain ones that let the scripts play.
+ * characters, fifteen stages (one for each stage button of the menu) and one prefab for each tag
+ * that a saved level can hold. The values (rope frames, speeds, cooldowns, sizes) are plain ones
+ * that let the scripts play.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -77,7 +78,7 @@ public static partial class Scenes
         l.end = Box("last", l.emptylevel.transform, "Endtrack", 100, 0, 4, 60).transform;
         l.walldestroy = Obj("walldestroy", null, null, false);
         Wall("wall11", l.walldestroy.transform, 150, 0);
-        l.ListLevel = Enumerable.Range(0, 13).Select(n => Stage(n, fx)).ToList();
+        l.ListLevel = Enumerable.Range(0, 15).Select(n => Stage(n, fx)).ToList();
         l.MainCam = cam;
         l.shooter = shooter;
         l.objetdetector = detector;

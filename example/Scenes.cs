@@ -106,6 +106,7 @@ public static partial class Scenes
         Btn("quit", a.back.transform, a.Quigame);
         Btn("cancel", a.back.transform, a.CancelGame);
         CameraAndEvents(5);
+        Fade();
     }
 
     public static void MenuScene()

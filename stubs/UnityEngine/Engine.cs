@@ -210,19 +210,12 @@ namespace UnityEngine
             DestroyNow(joint);
         }
 
-        internal static List<GameObject> Scene()
-        {
-            List<GameObject> all = new List<GameObject>();
-            void Add(GameObject g)
-            {
-                all.Add(g);
-                g.transform.children.ToList().ForEach(c => Add(c.gameObject));
-            }
-            roots.ToList().ForEach(Add);
-            return all;
-        }
+        internal static List<GameObject> Scene() => roots.ToList().SelectMany(Tree).ToList();
 
-        static List<MonoBehaviour> Scripts() => Scene().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
+        // An object and all that lies under it, each parent before its children.
+        static IEnumerable<GameObject> Tree(GameObject go) => go.transform.children.ToList().SelectMany(c => Tree(c.gameObject)).Prepend(go);
+
+        static List<MonoBehaviour> Scripts() => roots.ToList().SelectMany(ScriptsIn).ToList();
 
         static bool Alive(Behaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 
@@ -327,13 +320,14 @@ namespace UnityEngine
             }
         }
 
-        static List<MonoBehaviour> ScriptsIn(GameObject go) =>
-            go.components.OfType<MonoBehaviour>().Concat(go.transform.children.SelectMany(c => ScriptsIn(c.gameObject))).ToList();
+        static List<MonoBehaviour> ScriptsIn(GameObject go) => Tree(go).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
         static void SetInScene(GameObject go, bool value)
         {
-            go.inScene = value;
-            go.transform.children.ForEach(c => SetInScene(c.gameObject, value));
+            foreach (GameObject g in Tree(go))
+            {
+                g.inScene = value;
+            }
         }
 
         internal static void Reparent(Transform t, Transform parent)

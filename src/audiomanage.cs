@@ -128,12 +128,9 @@ public class audiomanage : MonoBehaviour
     }
     private void unityGdprsetigng()
     {
-        if (PlayerPrefs.GetString("P.ADS") == "yes")
-        {
-            MetaData gdprmatadata = new MetaData("gdpr");
-            gdprmatadata.Set("consent", "true");
-            Advertisement.SetMetaData(gdprmatadata);
-        }
+        MetaData gdprmatadata = new MetaData("gdpr");
+        gdprmatadata.Set("consent", PlayerPrefs.GetString("P.ADS") == "yes" ? "true" : "false");
+        Advertisement.SetMetaData(gdprmatadata);
     }
     public void ButtonYes()
     {
@@ -152,6 +149,7 @@ public class audiomanage : MonoBehaviour
     public void Buttonnon()
     {
         PlayerPrefs.SetString("P.ADS", "no");
+        unityGdprsetigng();
         requestbanner();
         requestinter();
         Menureturn.SetActive(false);

@@ -12,9 +12,9 @@ using Xunit;
 public class MenuTests : Session
 {
     [Theory]
-    [InlineData("Yes", "yes", "(personalized)")]
-    [InlineData("No", "no", "(npa=1)")]
-    public void FirstLaunchAsksForConsentThenOpensTheMenu(string answer, string stored, string request)
+    [InlineData("Yes", "yes", "true", "(personalized)")]
+    [InlineData("No", "no", "false", "(npa=1)")]
+    public void FirstLaunchAsksForConsentThenOpensTheMenu(string answer, string stored, string consent, string request)
     {
         Engine.Load("splach");
         Run("frames 29");
@@ -23,7 +23,7 @@ public class MenuTests : Session
         Assert.True(Active("priv") && Active("Menureturn"));
         Run("click " + answer);
         Assert.Equal(stored, PlayerPrefs.GetString("P.ADS"));
-        Assert.Equal(answer == "Yes", Logged("Unity Ads metadata gdpr: consent=true"));
+        Assert.True(Logged("Unity Ads metadata gdpr: consent=" + consent));
         Assert.True(Logged("banner banner-unit requested " + request) && Logged("interstitial interstitial-unit requested " + request));
         Assert.False(Active("priv") || Active("Menureturn"));
         Run("frames 85");

@@ -16,6 +16,7 @@ public class gestionbutton : MonoBehaviour
         Vector3 pos = cam.transform.position;
         pos.z = -1;
         cnt = GameObject.Find("EmptiLevel").transform.childCount + 1;
+        while (GameObject.Find("EmptiLevel").transform.Find(cnt.ToString()) != null) cnt++;
         Vector3 mpose = Camera.main.WorldToScreenPoint(pos);
         GameObject go = Instantiate(gobj, pos, Quaternion.identity);
         go.name = cnt.ToString();

@@ -24,6 +24,7 @@ public class savingloadmangment : MonoBehaviour
 
     private void SaveData()
     {
+        allObjectLevel.Clear();
         foreach (Transform gameobjct in GameObject.Find("EmptiLevel").transform)
         {
             allObjectLevel.Add(new ObjectData(gameobjct.gameObject));

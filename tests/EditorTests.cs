@@ -69,8 +69,8 @@ public class EditorTests : Session
         Run("send PanelEditor Retatevaluchange true", "send PanelEditor retateobject 30", "send PanelEditor sizeheight 3", "send PanelEditor sizewidth 2");
         Assert.Equal(30, Find("EmptiLevel/4").transform.rotation.eulerAngles.z, 3);
         Assert.Equal(new Vector3(2, 3, 0), Find("EmptiLevel/4").transform.localScale);
-        Run("click delete", "frames 1");
-        Assert.Equal(new[] { "first", "last", "3" }, Level);
+        Run("press 1000 600", "frames 1", "release 1000 600", "frames 1", "click delete", "frames 1", "click palette/saw");
+        Assert.Equal(new[] { "first", "last", "4", "5" }, Level);
         Assert.False(Active("panelHW") || Active("panelRetate"));
         Run("click clear");
         Assert.Equal("Warning", Get<Text>("notification/title").text);
@@ -93,7 +93,7 @@ public class EditorTests : Session
         Run("click clear", "click notification/yes", "frames 1");
         Assert.Equal(new[] { "first", "last" }, Level);
         Assert.False(Active("notification"));
-        Run("click palette/hangerpoint", "click save", "click notification/yes");
+        Run("click palette/hangerpoint", "click save", "click notification/yes", "click notification/yes");
         Assert.Contains(audiomanage.instance.fl, f => f.Name == "bridge.data");
         Assert.Equal(new[] { "begin", "Endtrack", "hangerpoint" }, SaveSystem.LoadLevel().Select(o => o.tagObj));
         Run("frames 31");

@@ -184,6 +184,7 @@ public class audiomanage : MonoBehaviour
     public void requestbanner()
     {
         AdSize size = new AdSize(350, 50);
+        bannerV?.Destroy();
         bannerV = new BannerView(baner, size, AdPosition.Bottom);
         if (PlayerPrefs.GetString("P.ADS") == "yes")
         {

@@ -64,6 +64,12 @@ namespace GoogleMobileAds.Api
             shown = false;
             Engine.Print("banner hidden");
         }
+
+        public void Destroy()
+        {
+            shown = loaded = false;
+            Engine.Print("banner destroyed");
+        }
     }
 
     public class InterstitialAd

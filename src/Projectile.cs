@@ -44,7 +44,6 @@ public class Projectile : MonoBehaviour
                 ropeshoote.instance.dead = true;
 
             }
-            DestroyProjectile();
         }
 
         transform.Translate(Vector2.up * speed * Time.deltaTime);

@@ -294,6 +294,7 @@ public class ropeshoote : MonoBehaviour
             {
                  
                 slowdown = false;
+                Time.fixedDeltaTime = 0.02f;
                 // A lost head keeps firing disabled and drops any joint.
                 if (!headdetroyed)
                 {
@@ -607,7 +608,8 @@ public class ropeshoote : MonoBehaviour
 
     /// <summary>
     /// Drops time to 0.05 and shrinks the physics step to match (0.05 × 0.2 = 0.01 s); Update then
-    /// ramps time back over entrack seconds, and firing stays blocked until then.
+    /// ramps time back over entrack seconds and then restores the 0.02 s step; firing stays
+    /// blocked until then.
     /// </summary>
     public void doslowdown(float entrack , bool keepzom)
     {

@@ -39,7 +39,7 @@ public static class SaveSystem
         {
             BinaryFormatter br = new BinaryFormatter();
             br.Binder = new LevelDataBinder();
-            FileStream fs = new FileStream(path, FileMode.Open);
+            using FileStream fs = new FileStream(path, FileMode.Open);
             List<ObjectData> dataInfo = br.Deserialize(fs) as List<ObjectData>;
             fs.Close();
             return dataInfo;

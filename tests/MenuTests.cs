@@ -23,6 +23,7 @@ public class MenuTests : Session
         Assert.True(Active("priv") && Active("Menureturn"));
         Run("click " + answer);
         Assert.Equal(stored, PlayerPrefs.GetString("P.ADS"));
+        Assert.Equal(answer == "Yes", Logged("Unity Ads metadata gdpr: consent=true"));
         Assert.True(Logged("Unity Ads metadata gdpr: consent=" + consent));
         Assert.True(Logged("banner banner-unit requested " + request) && Logged("interstitial interstitial-unit requested " + request));
         Assert.False(Active("priv") || Active("Menureturn"));

@@ -90,17 +90,17 @@ public class lose : MonoBehaviour
             GameObject parts;
             GameObject blood;
             Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, -9);
-            parts = (GameObject)Instantiate(pr, pos, Quaternion.identity);
-            blood = (GameObject)Instantiate(ropeshoote.instance.prblod, pos, Quaternion.identity);
+            parts = Instantiate(pr, pos, Quaternion.identity);
+            blood = Instantiate(ropeshoote.instance.prblod, pos, Quaternion.identity);
             blood.transform.SetParent(ropeshoote.instance.player.transform);
             Destroy(parts, 1);
             Destroy(GetComponent<lose>());
             this.transform.parent = null;
-            for (var i = 0; i < (ropeshoote.instance.objectpart).Count; i++)
+            for (var i = 0; i < ropeshoote.instance.objectpart.Count; i++)
             {
-                if ((ropeshoote.instance.objectpart)[i].tag == this.tag)
+                if (ropeshoote.instance.objectpart[i].tag == this.tag)
                 {
-                    (ropeshoote.instance.objectpart).RemoveAt(i);
+                    ropeshoote.instance.objectpart.RemoveAt(i);
                     break;
                 }
             }

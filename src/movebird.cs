@@ -57,9 +57,9 @@ public class movebird : MonoBehaviour
             GameObject parts;
             GameObject parts1;
             Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, 0);
-            parts = (GameObject)Instantiate(pr, pos, Quaternion.identity);
+            parts = Instantiate(pr, pos, Quaternion.identity);
             Vector3 pos1 = new Vector3(ropeshoote.instance.player.transform.position.x, ropeshoote.instance.player.transform.position.y, 0);
-            parts1 = (GameObject)Instantiate(prdeath, pos1, Quaternion.identity);
+            parts1 = Instantiate(prdeath, pos1, Quaternion.identity);
             Destroy(this.gameObject);
             Destroy(ropeshoote.instance.player);
 

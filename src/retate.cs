@@ -32,7 +32,7 @@ public class retate : MonoBehaviour
         {
             GameObject parts;
             Vector3 pos = new Vector3(cl.gameObject.transform.position.x, cl.gameObject.transform.position.y, -9);
-            parts = (GameObject)Instantiate(pr, pos, Quaternion.identity);
+            parts = Instantiate(pr, pos, Quaternion.identity);
             Destroy(parts, 0.2f);
 
         }

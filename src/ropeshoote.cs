@@ -398,7 +398,7 @@ public class ropeshoote : MonoBehaviour
                 {
 
                 
-                objecttag = objtarget.tag.ToString();
+                objecttag = objtarget.tag;
 
                 // Leaving the car: the player is shown, jumpcar is raised and the car sprite
                 // cleared.
@@ -413,7 +413,7 @@ public class ropeshoote : MonoBehaviour
                 SpringJoint2D newrope = new SpringJoint2D();
                     // Spingpoint joints hang from the player body itself; other anchors hang from
                     // the arm.
-                    if (objtarget.tag.ToString() == "Spingpoint")
+                    if (objtarget.tag == "Spingpoint")
                     {
                         newrope = player.AddComponent<SpringJoint2D>();
                         roppos = player;
@@ -450,7 +450,7 @@ public class ropeshoote : MonoBehaviour
 
                     // A Spingpoint switches to the ball form and gives a push of 100 along the
                     // player's negative right axis.
-                    if (objtarget.tag.ToString() == "Spingpoint")
+                    if (objtarget.tag == "Spingpoint")
                     {
                         Desabledhangin();
                         ball.SetActive(true);

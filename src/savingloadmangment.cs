@@ -99,7 +99,7 @@ public class savingloadmangment : MonoBehaviour
 
         Vector3 rotation = new Vector3(0, 0, dat.retation);
 
-        GameObject clone = Instantiate(Go, myVector, Quaternion.Euler(rotation)) as GameObject;
+        GameObject clone = Instantiate(Go, myVector, Quaternion.Euler(rotation));
         clone.transform.localScale = myVectors;
         clone.tag = dat.tagObj;
         clone.name = dat.NameObj;

@@ -66,8 +66,7 @@ public class LevelMangment : MonoBehaviour
             objetdetector.SetActive(false);
             // The end marker is placed sizeterain units to the right of begin, keeping its own y
             // and z. For example, begin.x 2 and a 50 M terrain give end.x 52.
-            Vector3 ss = new Vector3((begin.position.x) + PlayerPrefs.GetFloat("sizeterain"), end.position.y, end.position.z);
-            end.position = ss;
+            end.position = new Vector3((begin.position.x) + PlayerPrefs.GetFloat("sizeterain"), end.position.y, end.position.z);
             emptylevel.SetActive(true);
             PauseBt.SetActive(false);
             Menubt.SetActive(false);

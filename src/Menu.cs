@@ -232,7 +232,7 @@ public class Menu : MonoBehaviour
     /// </summary>
     public void moveTxt(Vector3 size)
     {
-        Vector3 vs = new Vector3(levelSavename.transform.position.x, levelSavename.transform.position.y, levelSavename.transform.position.z);
+        Vector3 vs = levelSavename.transform.position;
         vs.y = size.y;
         levelSavename.transform.position = vs;
 

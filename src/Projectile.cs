@@ -34,7 +34,7 @@ public class Projectile : MonoBehaviour
             DestroyProjectile();
             if (hitInfo.collider.CompareTag("player") || hitInfo.collider.CompareTag("leg1") || hitInfo.collider.CompareTag("leg2") || hitInfo.collider.CompareTag("arm1") || hitInfo.collider.CompareTag("head") || hitInfo.collider.CompareTag("arm2"))
             {
-              GameObject eff= Instantiate(destroyEffect, hitInfo.collider.gameObject.transform.position, Quaternion.identity);
+              GameObject eff= Instantiate(destroyEffect, hitInfo.collider.transform.position, Quaternion.identity);
                 Destroy(eff, 1);
                 // Destroys the whole player object even if only an arm or leg was hit, then sets
                 // the flags that stop further shooting.

@@ -20,8 +20,7 @@ public static class SaveSystem
         string path =Application.persistentDataPath + "/" + PlayerPrefs.GetString("LVLname")+".data";
         // FileMode.Create overwrites an existing file with the same name.
         FileStream fs = new FileStream(path, FileMode.Create);
-        List<ObjectData> dataInfo = pl;
-        br.Serialize(fs, dataInfo);
+        br.Serialize(fs, pl);
         fs.Close();
 
         DirectoryInfo dr = new DirectoryInfo(Application.persistentDataPath);

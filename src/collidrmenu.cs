@@ -8,8 +8,7 @@ public class collidrmenu : MonoBehaviour
     {
         if (cl.gameObject.tag != "leg1" && cl.gameObject.tag != "leg2" && cl.gameObject.tag != "arm1" && cl.gameObject.tag != "head" && cl.gameObject.tag != "arm2" && !donecolider)
         {
-            Vector3 pos = transform.position;
-            GameObject ggg = Instantiate(blood, pos, Quaternion.identity);
+            Instantiate(blood, transform.position, Quaternion.identity);
             donecolider = true;
         }
     }

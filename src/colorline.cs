@@ -10,8 +10,7 @@ public class colorline : MonoBehaviour
     public Transform newpos, poshang;
     void Start()
     {
-        SpringJoint2D joint = new SpringJoint2D();
-        joint = posarm.AddComponent<SpringJoint2D>();
+        SpringJoint2D joint = posarm.AddComponent<SpringJoint2D>();
         joint.enableCollision = false;
         joint.autoConfigureDistance = false;
         joint.connectedAnchor = newpos.position;

@@ -17,7 +17,6 @@ public class gestionbutton : MonoBehaviour
         pos.z = -1;
         cnt = GameObject.Find("EmptiLevel").transform.childCount + 1;
         while (GameObject.Find("EmptiLevel").transform.Find(cnt.ToString()) != null) cnt++;
-        Vector3 mpose = Camera.main.WorldToScreenPoint(pos);
         GameObject go = Instantiate(gobj, pos, Quaternion.identity);
         go.name = cnt.ToString();
         nameofobject = go.name;
@@ -122,7 +121,6 @@ public class gestionbutton : MonoBehaviour
             panelRetate.SetActive(true);
             panelHW.SetActive(true);
             panelsize.SetActive(false);
-            float Rt = gsaw.transform.rotation.eulerAngles.z;
             changevalu = false;
             slretate.value = Mathf.Abs(gsaw.transform.rotation.eulerAngles.z);
             slheight.value = gsaw.transform.localScale.y;

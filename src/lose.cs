@@ -3,7 +3,6 @@ using UnityEngine;
 public class lose : MonoBehaviour
 {
     public GameObject pr;
-    private Vector2 pos;
 
     void OnCollisionEnter2D(Collision2D cl)
     {
@@ -87,11 +86,9 @@ public class lose : MonoBehaviour
         if (this.tag != "player" && this.tag != "arm2")
         {
             audiomanage.instance.PlaySound("blood");
-            GameObject parts;
-            GameObject blood;
             Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, -9);
-            parts = Instantiate(pr, pos, Quaternion.identity);
-            blood = Instantiate(ropeshoote.instance.prblod, pos, Quaternion.identity);
+            GameObject parts = Instantiate(pr, pos, Quaternion.identity);
+            GameObject blood = Instantiate(ropeshoote.instance.prblod, pos, Quaternion.identity);
             blood.transform.SetParent(ropeshoote.instance.player.transform);
             Destroy(parts, 1);
             Destroy(GetComponent<lose>());

@@ -15,7 +15,7 @@ public class movebird : MonoBehaviour
         {
 
 
-            Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
+            Vector3 pos = this.transform.position;
             if (this.transform.rotation.y == 0)
             {
                 pos.x -= speed;
@@ -54,12 +54,10 @@ public class movebird : MonoBehaviour
         }
         else
         {
-            GameObject parts;
-            GameObject parts1;
             Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, 0);
-            parts = Instantiate(pr, pos, Quaternion.identity);
+            Instantiate(pr, pos, Quaternion.identity);
             Vector3 pos1 = new Vector3(ropeshoote.instance.player.transform.position.x, ropeshoote.instance.player.transform.position.y, 0);
-            parts1 = Instantiate(prdeath, pos1, Quaternion.identity);
+            Instantiate(prdeath, pos1, Quaternion.identity);
             Destroy(this.gameObject);
             Destroy(ropeshoote.instance.player);
 

@@ -7,7 +7,7 @@ public class movecar : MonoBehaviour
     {
         if (PlayerPrefs.GetString("LevelMode") != "levelEdi" && PlayerPrefs.GetString("LevelMode") != "Mlvl_Load" && ropeshoote.instance.movecar)
         {
-            Vector3 pos = new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z);
+            Vector3 pos = this.transform.position;
             pos.x++;
             this.transform.position = pos;
             if (!ropeshoote.instance.jumpcar)

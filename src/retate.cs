@@ -30,9 +30,8 @@ public class retate : MonoBehaviour
     {
         if (this.tag == "saw")
         {
-            GameObject parts;
             Vector3 pos = new Vector3(cl.gameObject.transform.position.x, cl.gameObject.transform.position.y, -9);
-            parts = Instantiate(pr, pos, Quaternion.identity);
+            GameObject parts = Instantiate(pr, pos, Quaternion.identity);
             Destroy(parts, 0.2f);
 
         }

@@ -2,7 +2,7 @@
  * Drives a level's play loop: it spawns the chosen character, counts down, then each frame picks
  * the nearest anchor ahead of the player, marks it when in reach, and on a press attaches a
  * SpringJoint2D to it that is drawn as a line and loosened on release. The static instance is set
- * in Start before the character's children are collected, because that collection goes through it.
+ * first in Start.
  * A win or a loss ends in panelWinLose, which updates level progress, counts losses for ads and
  * adds coins from the distance tracked by Getdistance. Flags such as dead, wining and headdetroyed
  * are only read here, so they must be set from outside.
@@ -19,7 +19,7 @@ using UnityEngine.Advertisements;
 public class ropeshoote : MonoBehaviour
 {
     /// <summary>
-    /// Assigned first in Start; Caracteremanage goes through it, so the order matters.
+    /// Assigned first in Start.
     /// </summary>
     public static ropeshoote instance { get; set; }
     /// <summary>
@@ -65,7 +65,6 @@ public class ropeshoote : MonoBehaviour
     /// fire.
     /// </summary>
     GameObject objtarget;
-    float[] fl;
 
     float timecounter = 0;
     bool Scount = false;
@@ -410,7 +409,7 @@ public class ropeshoote : MonoBehaviour
                 }
 
                 audiomanage.instance.PlaySound("Swing");
-                SpringJoint2D newrope = new SpringJoint2D();
+                SpringJoint2D newrope;
                     // Spingpoint joints hang from the player body itself; other anchors hang from
                     // the arm.
                     if (objtarget.tag == "Spingpoint")
@@ -485,7 +484,7 @@ public class ropeshoote : MonoBehaviour
             {
                 if (obj.transform.position.x > player.transform.position.x)
                 {
-                    float distX = obj.transform.position.x - player.transform.position.x; ;
+                    float distX = obj.transform.position.x - player.transform.position.x;
                     futflovt.Add(distX);
                 }
                    
@@ -775,7 +774,6 @@ public class ropeshoote : MonoBehaviour
     public void panelhold(string txt)
     {
         Text txthold = pnlholdebutton.transform.Find("hold").GetComponent<Text>();
-        GameObject bt = pnlholdebutton.transform.Find("buttonhold").gameObject;
 
         if (txt == "<hold>")
         {
@@ -870,7 +868,7 @@ public class ropeshoote : MonoBehaviour
         // Every direct child, ball and arm included, becomes a body part toggled by the hang
         // methods.
         foreach (Transform gb in player.transform)
-            (ropeshoote.instance.objectpart).Add(gb.transform.gameObject);
+            objectpart.Add(gb.gameObject);
 
     }
 
@@ -883,7 +881,7 @@ public class ropeshoote : MonoBehaviour
 
         Vector3 pospar = player.transform.position;
         pospar.y += 2;
-        GameObject death = Instantiate(prdeth, pospar, Quaternion.identity);
+        Instantiate(prdeth, pospar, Quaternion.identity);
     }
     /// <summary>
     /// One second after the win freeze, a blast effect is attached in front of the camera and the

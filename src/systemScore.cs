@@ -36,8 +36,8 @@ public class systemScore : MonoBehaviour
     {
         foreach (Transform ca in Listcaractre.transform)
         {
-            GameObject selct = ca.gameObject.transform.Find("select").gameObject;
-            GameObject buy = ca.gameObject.transform.Find("buy").gameObject;
+            GameObject selct = ca.Find("select").gameObject;
+            GameObject buy = ca.Find("buy").gameObject;
             if (PlayerPrefs.GetInt(ca.name) == 0)
             {
                 selct.SetActive(false);
@@ -54,14 +54,14 @@ public class systemScore : MonoBehaviour
     public void Clikbuy(GameObject BuyObject)
     {
         AmoutPlayer = PlayerPrefs.GetInt("AmoutPlayer");
-       RawImage caPre = panelBuy.transform.Find("img").transform.Find("ca").GetComponent<RawImage>();
-        Text msg = panelBuy.transform.Find("yes").transform.Find("Text").GetComponent<Text>();
+       RawImage caPre = panelBuy.transform.Find("img").Find("ca").GetComponent<RawImage>();
+        Text msg = panelBuy.transform.Find("yes").Find("Text").GetComponent<Text>();
         Button bt_yes = panelBuy.transform.Find("yes").GetComponent<Button>();
         Amount = panelBuy.transform.Find("montant").GetComponent<Text>();
 
         // The preview comes from the entry's child that shares its name.
         caPre.texture = BuyObject.transform.Find(BuyObject.name).GetComponent<RawImage>().texture;
-        msg.text = BuyObject.transform.Find("buy").transform.Find("Text").GetComponent<Text>().text;
+        msg.text = BuyObject.transform.Find("buy").Find("Text").GetComponent<Text>().text;
         Amount.text = "Solde: " + AmoutPlayer;
         // The price is the integer text of the buy label.
         howmush = int.Parse(msg.text);

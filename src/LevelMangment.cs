@@ -122,11 +122,11 @@ public class LevelMangment : MonoBehaviour
 
 
 
-            txbegin.text = PlayerPrefs.GetInt("Level").ToString();
+            txbegin.text = n.ToString();
             // The label shows the next stage number. Level 3 gives "3" at the begin marker and "4"
             // at the end marker.
-            float to = PlayerPrefs.GetInt("Level")+1;
-            txtend.text =to.ToString();
+            int next = n + 1;
+            txtend.text = next.ToString();
         }
     }
 

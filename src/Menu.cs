@@ -166,7 +166,7 @@ public class Menu : MonoBehaviour
         if (nameL.text != string.Empty)
         {
 
-            bool s = false;
+            bool exists = false;
 
             foreach (FileInfo f in audiomanage.instance.fl)
             {
@@ -175,13 +175,13 @@ public class Menu : MonoBehaviour
                 // compared as "castle", and the match is case-sensitive.
                 if (f.Name.Substring(0, f.Name.Length - 5) == nameL.text)
                 {
-                    s = true;
+                    exists = true;
 
                 }
 
             }
 
-            if (s == false)
+            if (exists == false)
             {
                 fad.GetComponent<Animator>().SetTrigger("fadin");
                 // The same key later builds the file path in SaveSystem, so the name becomes the
@@ -230,11 +230,11 @@ public class Menu : MonoBehaviour
     /// <summary>
     /// Only the y coordinate is taken from the argument; x and z stay where the label already is.
     /// </summary>
-    public void moveTxt(Vector3 size)
+    public void moveTxt(Vector3 position)
     {
-        Vector3 vs = levelSavename.transform.position;
-        vs.y = size.y;
-        levelSavename.transform.position = vs;
+        Vector3 pos = levelSavename.transform.position;
+        pos.y = position.y;
+        levelSavename.transform.position = pos;
 
     }
     /// <summary>
@@ -292,10 +292,10 @@ public class Menu : MonoBehaviour
             bt.GetComponent<LayoutElement>().minHeight = Screen.height / 2;
 
         }
-        foreach (Transform bt1 in plcaractereresise.transform)
+        foreach (Transform bt in plcaractereresise.transform)
         {
-            bt1.GetComponent<LayoutElement>().minWidth = Screen.height / 2;
-            bt1.GetComponent<LayoutElement>().minHeight = Screen.height / 2;
+            bt.GetComponent<LayoutElement>().minWidth = Screen.height / 2;
+            bt.GetComponent<LayoutElement>().minHeight = Screen.height / 2;
 
         }
     }

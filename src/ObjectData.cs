@@ -12,24 +12,24 @@ public class ObjectData
     public float[] position;
     public float[] scal;
     public float retation;
-    public ObjectData(GameObject obje)
+    public ObjectData(GameObject obj)
     {
 
-        tagObj = obje.tag;
-        NameObj =obje.name;
+        tagObj = obj.tag;
+        NameObj =obj.name;
 
         position = new float[3];
-        position[0] = obje.transform.position.x;
-        position[1] = obje.transform.position.y;
-        position[2] = obje.transform.position.z;
+        position[0] = obj.transform.position.x;
+        position[1] = obj.transform.position.y;
+        position[2] = obj.transform.position.z;
 
         scal = new float[3];
-        scal[0] = obje.transform.localScale.x;
-        scal[1] = obje.transform.localScale.y;
-        scal[2] = obje.transform.localScale.z;
+        scal[0] = obj.transform.localScale.x;
+        scal[1] = obj.transform.localScale.y;
+        scal[2] = obj.transform.localScale.z;
 
 
         // Only the z angle is kept, so rotation around x and y is lost on saving.
-        retation = obje.transform.rotation.eulerAngles.z;
+        retation = obj.transform.rotation.eulerAngles.z;
     }
 }

@@ -34,8 +34,8 @@ public class Projectile : MonoBehaviour
             DestroyProjectile();
             if (hitInfo.collider.CompareTag("player") || hitInfo.collider.CompareTag("leg1") || hitInfo.collider.CompareTag("leg2") || hitInfo.collider.CompareTag("arm1") || hitInfo.collider.CompareTag("head") || hitInfo.collider.CompareTag("arm2"))
             {
-              GameObject eff= Instantiate(destroyEffect, hitInfo.collider.transform.position, Quaternion.identity);
-                Destroy(eff, 1);
+              GameObject effect= Instantiate(destroyEffect, hitInfo.collider.transform.position, Quaternion.identity);
+                Destroy(effect, 1);
                 // Destroys the whole player object even if only an arm or leg was hit, then sets
                 // the flags that stop further shooting.
                 Destroy(ropeshoote.instance.player);
@@ -52,8 +52,8 @@ public class Projectile : MonoBehaviour
 
     void DestroyProjectile()
     {
-       GameObject acf= Instantiate(explor, transform.position, Quaternion.identity);
-        Destroy(acf, 0.5f);
+       GameObject explosion= Instantiate(explor, transform.position, Quaternion.identity);
+        Destroy(explosion, 0.5f);
         Destroy(gameObject);
     }
 }

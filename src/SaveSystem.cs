@@ -13,21 +13,21 @@ using UnityEngine;
 
 public static class SaveSystem
 {
-    public static void SaveLevel(List<ObjectData> pl)
+    public static void SaveLevel(List<ObjectData> objects)
     {
 
-        BinaryFormatter br = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter();
         string path =Application.persistentDataPath + "/" + PlayerPrefs.GetString("LVLname")+".data";
         // FileMode.Create overwrites an existing file with the same name.
         FileStream fs = new FileStream(path, FileMode.Create);
-        br.Serialize(fs, pl);
+        formatter.Serialize(fs, objects);
         fs.Close();
 
-        DirectoryInfo dr = new DirectoryInfo(Application.persistentDataPath);
+        DirectoryInfo dir = new DirectoryInfo(Application.persistentDataPath);
 
         // The list is rebuilt right after writing, so a new level counts as taken at once for the
         // menu's duplicate-name check.
-        audiomanage.instance.fl = dr.GetFiles("*.data*");
+        audiomanage.instance.fl = dir.GetFiles("*.data*");
 
 
     }
@@ -36,12 +36,12 @@ public static class SaveSystem
         string path = Application.persistentDataPath + "/" + PlayerPrefs.GetString("LVLname") + ".data";
         if (File.Exists(path))
         {
-            BinaryFormatter br = new BinaryFormatter();
-            br.Binder = new LevelDataBinder();
+            BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new LevelDataBinder();
             using FileStream fs = new FileStream(path, FileMode.Open);
-            List<ObjectData> dataInfo = br.Deserialize(fs) as List<ObjectData>;
+            List<ObjectData> objects = formatter.Deserialize(fs) as List<ObjectData>;
             fs.Close();
-            return dataInfo;
+            return objects;
 
         }
         else

@@ -25,8 +25,8 @@ public class Weapon : MonoBehaviour
 
             // With int arguments Range returns 0 to 24, so once the cooldown ends each frame has a
             // 1 in 25 chance to fire.
-            float i = Random.Range(0, 25);
-            if (i == 1)
+            int roll = Random.Range(0, 25);
+            if (roll == 1)
             {
                 GameObject shot = Instantiate(shotEffect, shotPoint.position, Quaternion.identity);
               GameObject pr=  Instantiate(projectile, shotPoint.position, transform.rotation);

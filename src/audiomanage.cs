@@ -60,7 +60,7 @@ public class audiomanage : MonoBehaviour
     {
         if (PlayerPrefs.GetString("sound") != "mute")
         {
-            Sound sound = Array.Find(ListSound, Sound => Sound.name == name);
+            Sound sound = Array.Find(ListSound, s => s.name == name);
             if (sound == null)
             {
                 return;
@@ -72,7 +72,7 @@ public class audiomanage : MonoBehaviour
     {
         if (PlayerPrefs.GetString("sound") != "mute")
         {
-            Sound sound = Array.Find(ListSound, Sound => Sound.name == name);
+            Sound sound = Array.Find(ListSound, s => s.name == name);
             if (sound == null)
             {
                 return;
@@ -82,7 +82,7 @@ public class audiomanage : MonoBehaviour
     }
     public Sound getsound(string name)
     {
-        Sound sound = Array.Find(ListSound, Sound => Sound.name == name);
+        Sound sound = Array.Find(ListSound, s => s.name == name);
         return sound;
     }
     private void Update()
@@ -128,9 +128,9 @@ public class audiomanage : MonoBehaviour
     }
     private void unityGdprsetigng()
     {
-        MetaData gdprmatadata = new MetaData("gdpr");
-        gdprmatadata.Set("consent", PlayerPrefs.GetString("P.ADS") == "yes" ? "true" : "false");
-        Advertisement.SetMetaData(gdprmatadata);
+        MetaData gdprmetadata = new MetaData("gdpr");
+        gdprmetadata.Set("consent", PlayerPrefs.GetString("P.ADS") == "yes" ? "true" : "false");
+        Advertisement.SetMetaData(gdprmetadata);
     }
     public void ButtonYes()
     {

@@ -2,21 +2,21 @@ using UnityEngine;
 
 public class cameraFolowing : MonoBehaviour
 {
-    Transform targerpos;
+    Transform target;
     public Vector3 offest;
     public Transform detectobjet, dedzon;
     Vector3 pos;
     float folownormal = 10;
     void Start()
     {
-        targerpos = ropeshoote.instance.player.transform;
+        target = ropeshoote.instance.player.transform;
     }
 
     void LateUpdate()
     {
-        if (targerpos != null)
+        if (target != null)
         {
-            Vector3 screenpos = GetComponent<Camera>().WorldToViewportPoint(targerpos.position);
+            Vector3 screenpos = GetComponent<Camera>().WorldToViewportPoint(target.position);
             bool onscreen = screenpos.z > 0 && screenpos.x > 0 && screenpos.x < 1 && screenpos.y > 0 && screenpos.y < 1;
             if (!onscreen && !ropeshoote.instance.stopzominin)
             {
@@ -32,9 +32,9 @@ public class cameraFolowing : MonoBehaviour
                     {
                         folownormal = 0;
 
-                        if (targerpos.position.y > 10)
+                        if (target.position.y > 10)
                         {
-                            pos.y = targerpos.position.y;
+                            pos.y = target.position.y;
 
                         }
                         GetComponent<Camera>().orthographicSize += .5f;
@@ -59,9 +59,9 @@ public class cameraFolowing : MonoBehaviour
                 }
                 if (ropeshoote.instance.throwing == "zomUp" && ropeshoote.instance.stopzominin == false)
                 {
-                    if (targerpos.position.y > 10)
+                    if (target.position.y > 10)
                     {
-                        pos.y = targerpos.position.y;
+                        pos.y = target.position.y;
                     }
                     else
                     {
@@ -84,7 +84,7 @@ public class cameraFolowing : MonoBehaviour
                 {
                     pos.y = 0;
                 }
-                pos.x = targerpos.position.x + folownormal;
+                pos.x = target.position.x + folownormal;
                 Vector3 desirpos = pos + offest;
                 Vector3 smoth = Vector3.Lerp(transform.position, desirpos, ropeshoote.instance.smothspeed);
                 transform.position = smoth;
@@ -93,11 +93,11 @@ public class cameraFolowing : MonoBehaviour
     }
     void Update()
     {
-        if (targerpos != null)
+        if (target != null)
         {
             if (ropeshoote.instance.slowdown)
             {
-                Vector3 pos = new Vector3(targerpos.position.x, targerpos.position.y, -10);
+                Vector3 pos = new Vector3(target.position.x, target.position.y, -10);
                 transform.position = pos;
                 if (GetComponent<Camera>().orthographicSize >= 5)
                 {

@@ -9,16 +9,16 @@ public class gestionbutton : MonoBehaviour
     public Slider slsize, slretate, slheight, slwidth;
     bool drag = true, changevalu;
     string nameofobject = string.Empty;
-    float cnt;
+    float count;
     public void Onclick(GameObject gobj)
     {
 
         Vector3 pos = cam.transform.position;
         pos.z = -1;
-        cnt = GameObject.Find("EmptiLevel").transform.childCount + 1;
-        while (GameObject.Find("EmptiLevel").transform.Find(cnt.ToString()) != null) cnt++;
+        count = GameObject.Find("EmptiLevel").transform.childCount + 1;
+        while (GameObject.Find("EmptiLevel").transform.Find(count.ToString()) != null) count++;
         GameObject go = Instantiate(gobj, pos, Quaternion.identity);
-        go.name = cnt.ToString();
+        go.name = count.ToString();
         nameofobject = go.name;
         infoObject(go);
         go.transform.SetParent(GameObject.Find("EmptiLevel").transform);
@@ -33,35 +33,35 @@ public class gestionbutton : MonoBehaviour
         }
 
     }
-    public void retateobject(float Rt)
+    public void retateobject(float angle)
     {
         if (changevalu)
         {
             GameObject go = GameObject.Find(nameofobject);
-            go.transform.rotation = Quaternion.Euler(0, 0, Rt);
+            go.transform.rotation = Quaternion.Euler(0, 0, angle);
         }
 
     }
 
-    public void Retatevaluchange(bool Rt)
+    public void Retatevaluchange(bool changing)
     {
-        changevalu = Rt;
+        changevalu = changing;
     }
 
-    public void size(float Sz)
+    public void size(float scale)
     {
         GameObject go = GameObject.Find(nameofobject);
-        go.transform.localScale = new Vector3(Sz, Sz, 0);
+        go.transform.localScale = new Vector3(scale, scale, 0);
     }
-    public void sizeheight(float Sh)
+    public void sizeheight(float height)
     {
         GameObject go = GameObject.Find(nameofobject);
-        go.transform.localScale = new Vector3(go.transform.localScale.x, Sh, 0);
+        go.transform.localScale = new Vector3(go.transform.localScale.x, height, 0);
     }
-    public void sizewidth(float Sw)
+    public void sizewidth(float width)
     {
         GameObject go = GameObject.Find(nameofobject);
-        go.transform.localScale = new Vector3(Sw, go.transform.localScale.y, 0);
+        go.transform.localScale = new Vector3(width, go.transform.localScale.y, 0);
     }
     public void deleteobject()
     {
@@ -80,9 +80,9 @@ public class gestionbutton : MonoBehaviour
                 detectobjectclick();
                 if (targobject != null)
                 {
-                    Vector3 Mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-                    Mousepos.z = -1f;
-                    targobject.transform.position = Mousepos;
+                    Vector3 mousepos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                    mousepos.z = -1f;
+                    targobject.transform.position = mousepos;
                 }
             }
         }
@@ -114,20 +114,20 @@ public class gestionbutton : MonoBehaviour
         }
     }
 
-    void infoObject(GameObject gsaw)
+    void infoObject(GameObject obj)
     {
-        if (gsaw.tag == "wepan" || gsaw.tag == "block")
+        if (obj.tag == "wepan" || obj.tag == "block")
         {
             panelRetate.SetActive(true);
             panelHW.SetActive(true);
             panelsize.SetActive(false);
             changevalu = false;
-            slretate.value = Mathf.Abs(gsaw.transform.rotation.eulerAngles.z);
-            slheight.value = gsaw.transform.localScale.y;
-            slwidth.value = gsaw.transform.localScale.x;
+            slretate.value = Mathf.Abs(obj.transform.rotation.eulerAngles.z);
+            slheight.value = obj.transform.localScale.y;
+            slwidth.value = obj.transform.localScale.x;
 
         }
-        else if (gsaw.tag == "Dwall")
+        else if (obj.tag == "Dwall")
         {
             panelHW.SetActive(false);
             panelsize.SetActive(false);
@@ -138,7 +138,7 @@ public class gestionbutton : MonoBehaviour
             panelRetate.SetActive(false);
             panelHW.SetActive(false);
             panelsize.SetActive(true);
-            slsize.value = gsaw.transform.localScale.x;
+            slsize.value = obj.transform.localScale.x;
         }
     }
     public void clearEmptylevel()

@@ -64,11 +64,11 @@ public class loadlevels : MonoBehaviour
     }
     public void deletelevel()
     {
-        foreach (FileInfo fm in audiomanage.instance.fl)
+        foreach (FileInfo file in audiomanage.instance.fl)
         {
-            if (fm.Name == Namelvl)
+            if (file.Name == Namelvl)
             {
-                fm.Delete();
+                file.Delete();
             }
         }
         cleargrid();

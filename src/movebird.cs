@@ -5,7 +5,7 @@ using UnityEngine;
 public class movebird : MonoBehaviour
 {
     float speed = 0.2f;
-    bool verefia = true;
+    bool canturn = true;
     public GameObject pr;
     public GameObject prdeath;
     // Update is called once per frame
@@ -38,7 +38,7 @@ public class movebird : MonoBehaviour
             cl.gameObject.tag != "arm2"
             )
         {
-            if (verefia)
+            if (canturn)
             {
                 if (this.transform.rotation.y == 0)
                 {
@@ -48,7 +48,7 @@ public class movebird : MonoBehaviour
                 {
                     this.transform.rotation = Quaternion.Euler(0, 0, 0);
                 }
-                verefia = false;
+                canturn = false;
                 StartCoroutine(justwait());
             }
         }
@@ -72,7 +72,7 @@ public class movebird : MonoBehaviour
     IEnumerator justwait()
     {
         yield return new WaitForSeconds(0.5f);
-        verefia = true;
+        canturn = true;
     }
 
 }

@@ -31,7 +31,7 @@ public class ropeshoote : MonoBehaviour
     /// The clone's arm2 child, which holds the joint for every anchor tag except Spingpoint.
     /// </summary>
     [HideInInspector]
-    GameObject ropegame;
+    GameObject ropearm;
     /// <summary>
     /// The clone's ball child: shown with its trail during the countdown and after a Spingpoint
     /// launch, hidden while the body parts hang.
@@ -332,8 +332,8 @@ public class ropeshoote : MonoBehaviour
                     // it follows the view.
                     Vector3 posef = Camera.main.transform.position;
                     posef.z += 2;
-                    GameObject wib = Instantiate(prwin, posef, Quaternion.identity);
-                    wib.transform.SetParent(Camera.main.transform);
+                    GameObject wineffect = Instantiate(prwin, posef, Quaternion.identity);
+                    wineffect.transform.SetParent(Camera.main.transform);
                     StartCoroutine(waitpanel());
                     // freeze stops this block from running again while slowdown stays true, so the
                     // win sequence starts only once.
@@ -420,8 +420,8 @@ public class ropeshoote : MonoBehaviour
                         
                     else
                     {
-                        newrope = ropegame.AddComponent<SpringJoint2D>();
-                        roppos = ropegame;
+                        newrope = ropearm.AddComponent<SpringJoint2D>();
+                        roppos = ropearm;
                     }
 
 
@@ -478,24 +478,24 @@ public class ropeshoote : MonoBehaviour
         {
             objtarget = null;
 
-            List<GameObject> futObj = dtectionPlayer.instance.obj;
-            List<float> futflovt = new List<float>();
-            foreach (GameObject obj in futObj)
+            List<GameObject> anchors = dtectionPlayer.instance.obj;
+            List<float> distances = new List<float>();
+            foreach (GameObject obj in anchors)
             {
                 if (obj.transform.position.x > player.transform.position.x)
                 {
                     float distX = obj.transform.position.x - player.transform.position.x;
-                    futflovt.Add(distX);
+                    distances.Add(distX);
                 }
                    
             }
 
 
             // Only anchors ahead can match, since every kept distance is positive.
-            foreach (GameObject obj in futObj)
+            foreach (GameObject obj in anchors)
             {
                 float distX = obj.transform.position.x - player.transform.position.x;
-                if (futflovt.Count >0 &&  distX == futflovt.Min())
+                if (distances.Count >0 &&  distX == distances.Min())
                 {
                     newpos = obj.transform.position;
                     objtarget = obj;
@@ -672,8 +672,8 @@ public class ropeshoote : MonoBehaviour
         RawImage img = panelwin.GetComponent<RawImage>();
         Text title = panelwin.transform.Find("title").GetComponent<Text>();
         Text msg = panelwin.transform.Find("Msg").GetComponent<Text>();
-        GameObject bt1 = panelwin.transform.Find("retry").gameObject;
-        GameObject bt2 = panelwin.transform.Find("next").gameObject;
+        GameObject retry = panelwin.transform.Find("retry").gameObject;
+        GameObject next = panelwin.transform.Find("next").gameObject;
         Text amount = panelwin.transform.Find("Amount").GetComponent<Text>();
 
 
@@ -689,18 +689,18 @@ public class ropeshoote : MonoBehaviour
             // and Levelinlock is raised to it if lower, keeping the highest unlocked level.
             if (PlayerPrefs.GetString("LevelMode") == "lvl_Load")
             {
-                bt2.SetActive(false);
-                bt1.SetActive(true);
+                next.SetActive(false);
+                retry.SetActive(true);
             }
             else
             {
-                bt2.SetActive(true);
-                bt1.SetActive(false);
-                int valu = PlayerPrefs.GetInt("Level") + 1;
-                PlayerPrefs.SetInt("Level", valu);
-                if (PlayerPrefs.GetInt("Levelinlock") < valu)
+                next.SetActive(true);
+                retry.SetActive(false);
+                int nextlevel = PlayerPrefs.GetInt("Level") + 1;
+                PlayerPrefs.SetInt("Level", nextlevel);
+                if (PlayerPrefs.GetInt("Levelinlock") < nextlevel)
                 {
-                    PlayerPrefs.SetInt("Levelinlock", valu);
+                    PlayerPrefs.SetInt("Levelinlock", nextlevel);
                 }
             }
         }
@@ -729,16 +729,16 @@ public class ropeshoote : MonoBehaviour
             title.text = "failed";
             title.color = new Color32(201, 16, 66, 255);
             msg.text = "you broke him";
-            bt2.SetActive(false);
-            bt1.SetActive(true);
+            next.SetActive(false);
+            retry.SetActive(true);
             
         }
         // Coins are the distance divided by 4, rounded with halves to even: 50 units crossed gives
         // 12.5, which becomes 12.
-        int aa = Mathf.RoundToInt(distancecrossed / 4);
-        int amn = PlayerPrefs.GetInt("AmoutPlayer")+aa;
-        PlayerPrefs.SetInt("AmoutPlayer", amn);
-        amount.text = "+" + aa.ToString();
+        int coins = Mathf.RoundToInt(distancecrossed / 4);
+        int balance = PlayerPrefs.GetInt("AmoutPlayer")+coins;
+        PlayerPrefs.SetInt("AmoutPlayer", balance);
+        amount.text = "+" + coins.ToString();
 
         panelwin.SetActive(true);
         panelshowed = true;
@@ -836,14 +836,14 @@ public class ropeshoote : MonoBehaviour
                 end = GameObject.Find("last").transform.position.x;
             }
             float pos = player.transform.position.x;
-            float toptal = end - start;
-            float thebalce = end - pos;
+            float total = end - start;
+            float remaining = end - pos;
             // Only 88% of the bar tracks the remaining distance, so it starts at 0.12: with start
-            // 0, end 100 and the player at 50, safarid is 50 × 0.88 / 100 = 0.44 and the fill is
-            // 0.56.
-            float safarid = thebalce * 0.88f / toptal;
+            // 0, end 100 and the player at 50, remainingpart is 50 × 0.88 / 100 = 0.44 and the fill
+            // is 0.56.
+            float remainingpart = remaining * 0.88f / total;
 
-            imgfill.fillAmount = 1 - safarid;
+            imgfill.fillAmount = 1 - remainingpart;
            distancecrossed = pos - start;
         }
     }
@@ -859,7 +859,7 @@ public class ropeshoote : MonoBehaviour
             {
                 GameObject cr = Instantiate(chr, startpos.position, Quaternion.identity);
                 player = cr;
-                ropegame = cr.transform.Find("arm2").gameObject;
+                ropearm = cr.transform.Find("arm2").gameObject;
                 ball = cr.transform.Find("ball").gameObject;
                 break;
             }

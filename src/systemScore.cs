@@ -16,7 +16,7 @@ public class systemScore : MonoBehaviour
     public Sprite normalSprite;
 
     int AmoutPlayer;
-    int howmush;
+    int price;
     Text Amount;
     public Text Amount1;
     public Text Amount2;
@@ -54,22 +54,22 @@ public class systemScore : MonoBehaviour
     public void Clikbuy(GameObject BuyObject)
     {
         AmoutPlayer = PlayerPrefs.GetInt("AmoutPlayer");
-       RawImage caPre = panelBuy.transform.Find("img").Find("ca").GetComponent<RawImage>();
+       RawImage preview = panelBuy.transform.Find("img").Find("ca").GetComponent<RawImage>();
         Text msg = panelBuy.transform.Find("yes").Find("Text").GetComponent<Text>();
         Button bt_yes = panelBuy.transform.Find("yes").GetComponent<Button>();
         Amount = panelBuy.transform.Find("montant").GetComponent<Text>();
 
         // The preview comes from the entry's child that shares its name.
-        caPre.texture = BuyObject.transform.Find(BuyObject.name).GetComponent<RawImage>().texture;
+        preview.texture = BuyObject.transform.Find(BuyObject.name).GetComponent<RawImage>().texture;
         msg.text = BuyObject.transform.Find("buy").Find("Text").GetComponent<Text>().text;
         Amount.text = "Solde: " + AmoutPlayer;
         // The price is the integer text of the buy label.
-        howmush = int.Parse(msg.text);
+        price = int.Parse(msg.text);
         Nameca = BuyObject.name;
 
         // Too few coins disables the yes button: a balance of 30 against a price of 50 greys it
         // out.
-        if (AmoutPlayer < howmush)
+        if (AmoutPlayer < price)
         {
             bt_yes.enabled = false;
             bt_yes.GetComponent<Image>().sprite = disabledbt;
@@ -86,13 +86,13 @@ public class systemScore : MonoBehaviour
     }
 
     /// <summary>
-    /// Must follow Clikbuy, which sets Nameca, howmush and Amount; the new balance goes to the
+    /// Must follow Clikbuy, which sets Nameca, price and Amount; the new balance goes to the
     /// panel and to both other balance labels.
     /// </summary>
     public void buydone()
     {
         PlayerPrefs.SetInt(Nameca, 1);
-        AmoutPlayer -= howmush;
+        AmoutPlayer -= price;
         PlayerPrefs.SetInt("AmoutPlayer", AmoutPlayer);
         loadcaracterestatut(Listcaractre);
         panelBuy.SetActive(false);

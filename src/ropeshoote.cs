@@ -66,8 +66,6 @@ public class ropeshoote : MonoBehaviour
     /// </summary>
     GameObject objtarget;
 
-    float timecounter = 0;
-    bool Scount = false;
     [HideInInspector]
     public bool headdetroyed;
         

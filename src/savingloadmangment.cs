@@ -25,9 +25,9 @@ public class savingloadmangment : MonoBehaviour
     private void SaveData()
     {
         allObjectLevel.Clear();
-        foreach (Transform gameobjct in GameObject.Find("EmptiLevel").transform)
+        foreach (Transform child in GameObject.Find("EmptiLevel").transform)
         {
-            allObjectLevel.Add(new ObjectData(gameobjct.gameObject));
+            allObjectLevel.Add(new ObjectData(child.gameObject));
         }
         SaveSystem.SaveLevel(allObjectLevel);
         fadin.GetComponent<Animator>().SetTrigger("fadin");
@@ -35,13 +35,13 @@ public class savingloadmangment : MonoBehaviour
 
     void clearall()
     {
-        foreach (Transform gameobjct in GameObject.Find("EmptiLevel").transform)
+        foreach (Transform child in GameObject.Find("EmptiLevel").transform)
         {
             // The begin and end markers survive a clear; everything else under EmptiLevel is
             // removed.
-            if (gameobjct.gameObject.tag != "begin" && gameobjct.gameObject.tag != "Endtrack")
+            if (child.gameObject.tag != "begin" && child.gameObject.tag != "Endtrack")
 
-                Destroy(gameobjct.gameObject);
+                Destroy(child.gameObject);
         }
         panelHW.SetActive(false);
         panelsize.SetActive(false);
@@ -74,10 +74,10 @@ public class savingloadmangment : MonoBehaviour
         // Records whose tag matches no prefab in LisObj are skipped.
         foreach (ObjectData dat in objectDatalist)
         {
-            foreach (GameObject Go in LisObj) {
-                if (dat.tagObj == Go.tag)
+            foreach (GameObject prefab in LisObj) {
+                if (dat.tagObj == prefab.tag)
                 {
-                    RecreateObject(Go, dat);
+                    RecreateObject(prefab, dat);
                     break;
                 }
             } 
@@ -85,22 +85,22 @@ public class savingloadmangment : MonoBehaviour
         }
     }
 
-    private void RecreateObject(GameObject Go, ObjectData dat)
+    private void RecreateObject(GameObject prefab, ObjectData dat)
     {
-        Vector3 myVector;
-        myVector.x = dat.position[0];
-        myVector.y = dat.position[1];
-        myVector.z = dat.position[2];
+        Vector3 position;
+        position.x = dat.position[0];
+        position.y = dat.position[1];
+        position.z = dat.position[2];
 
-        Vector3 myVectors;
-        myVectors.x = dat.scal[0];
-        myVectors.y = dat.scal[1];
-        myVectors.z = dat.scal[2];
+        Vector3 scale;
+        scale.x = dat.scal[0];
+        scale.y = dat.scal[1];
+        scale.z = dat.scal[2];
 
         Vector3 rotation = new Vector3(0, 0, dat.retation);
 
-        GameObject clone = Instantiate(Go, myVector, Quaternion.Euler(rotation));
-        clone.transform.localScale = myVectors;
+        GameObject clone = Instantiate(prefab, position, Quaternion.Euler(rotation));
+        clone.transform.localScale = scale;
         clone.tag = dat.tagObj;
         clone.name = dat.NameObj;
         clone.transform.SetParent(GameObject.Find("EmptiLevel").transform);
@@ -119,9 +119,9 @@ public class savingloadmangment : MonoBehaviour
     /// </summary>
     void clearEmptylevel()
     {
-        foreach (Transform gameobjct in GameObject.Find("EmptiLevel").transform)
+        foreach (Transform child in GameObject.Find("EmptiLevel").transform)
         {
-            Destroy(gameobjct.gameObject);
+            Destroy(child.gameObject);
         }
     }
 
